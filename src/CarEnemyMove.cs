@@ -15,6 +15,7 @@ public class CarEnemyMove : MonoBehaviour
     void Start()
     {
         rb = GetComponent<Rigidbody2D>();
+        CarsSpeed = carsSpeed;
     }
 
     // Update is called once per frame

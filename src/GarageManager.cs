@@ -142,7 +142,7 @@ public class GarageManager : MonoBehaviour
         masinaSelectataa = index;
         // Saved before overwriting so MainMenuManager can hide the old image.
         aux = PlayerPrefs.GetInt("masinaSelectata");
-        PlayerPrefs.SetInt("masinaSelectata", masinaSelectata);
+        PlayerPrefs.SetInt("masinaSelectata", masinaSelectataa);
         changed = true;
     }
     IEnumerator NotEnoughMoneyTextt()

@@ -61,8 +61,9 @@ public class MainCarController : MonoBehaviour
         rb = GetComponent<Rigidbody2D>();
 
         CurrentSpeed = MinSpeed;
-        // Reset here because the static value outlives the scene.
+        // Reset here because the static values outlive the scene.
         distanceTravelled = 0;
+        CoinManager.CoinsMadeInGame = 0;
     }
 
     void Update()

@@ -82,10 +82,10 @@ public class SpawnEnemyManager : MonoBehaviour
             RandomSpawnPos = Random.Range(0,4);
 
             // After 1.1 s of play a second car may spawn in a lane picked by RandomSpawnPos,
-            // shifted when it equals RandomEnemy.
+            // shifted when it equals RandomPosition, the first car's lane.
             if(timerInGame > 1.1f)
             {           
-                if(RandomSpawnPos ==0 && RandomSpawnPos == RandomEnemy)
+                if(RandomSpawnPos ==0 && RandomSpawnPos == RandomPosition)
                 {   
                     // Lane 0 moves to 1 and lane 3 to 2 to stay in range; lanes 1 and 2 move up
                     // one.
@@ -97,7 +97,7 @@ public class SpawnEnemyManager : MonoBehaviour
                     timerInGame =0;
                 }
 
-                if(RandomSpawnPos ==3 && RandomSpawnPos == RandomEnemy)
+                else if(RandomSpawnPos ==3 && RandomSpawnPos == RandomPosition)
                 {   
                     RandomSpawnPos--;
                     Enemy = Instantiate(Enemies[RandomSpawnPos], SpawnPositions[RandomSpawnPos]);
@@ -107,8 +107,8 @@ public class SpawnEnemyManager : MonoBehaviour
                     timerInGame =0;
                 }
 
-                if((RandomSpawnPos ==1 && RandomSpawnPos == RandomEnemy) ||
-                 (RandomSpawnPos ==2 && RandomSpawnPos == RandomEnemy))
+                else if((RandomSpawnPos ==1 && RandomSpawnPos == RandomPosition) ||
+                 (RandomSpawnPos ==2 && RandomSpawnPos == RandomPosition))
                 {
                     RandomSpawnPos++;
                     Enemy = Instantiate(Enemies[RandomSpawnPos], SpawnPositions[RandomSpawnPos]);
@@ -118,7 +118,7 @@ public class SpawnEnemyManager : MonoBehaviour
                     timerInGame =0;
                 }
 
-                if(RandomSpawnPos != RandomEnemy)
+                else if(RandomSpawnPos != RandomPosition)
                 {
                     Enemy = Instantiate(Enemies[RandomSpawnPos], SpawnPositions[RandomSpawnPos]);
                     Enemy.transform.SetParent(ParentEnemy);
