@@ -75,14 +75,14 @@ public class CarController : MonoBehaviour
         {
             if (moveByX >= -0.15f && moveByX <= 0.15f)
             {
-                rb.velocity = Vector2.zero;
+                moveByX = 0;
             }
             else
             {
                 rb.velocity = (new Vector2(moveByX * dirSpeed, 0));
             }
-            // Sideways speed is tilt times dirSpeed; tilt 0.4 with dirSpeed 5 gives 2 units per
-            // second, with no vertical motion.
+            // Sideways speed is tilt times dirSpeed, with tilt inside plus or minus 0.15 taken as
+            // level; tilt 0.4 with dirSpeed 5 gives 2 units per second, with no vertical motion.
             rb.velocity = (new Vector2(moveByX * dirSpeed, 0));
         }
         else if(GameManager.instance.GameOver)
@@ -133,20 +133,22 @@ public class CarController : MonoBehaviour
         StartCoroutine(scoreIncrease());
     }
     /// <summary>
-    /// These write the balance minus the price to PlayerPrefs only, leaving the static Coins
-    /// unchanged.
+    /// These take the price from the static Coins and save the balance.
     /// </summary>
     public void Cumparare500()
     {
-        PlayerPrefs.SetInt("TotalCoins",Coins-500);
+        Coins -= 500;
+        PlayerPrefs.SetInt("TotalCoins", Coins);
     }
     public void Cumparare800()
     {
-        PlayerPrefs.SetInt("TotalCoins", Coins - 800);
+        Coins -= 800;
+        PlayerPrefs.SetInt("TotalCoins", Coins);
     }
     public void Cumparare1100()
     {
-        PlayerPrefs.SetInt("TotalCoins", Coins - 1100);
+        Coins -= 1100;
+        PlayerPrefs.SetInt("TotalCoins", Coins);
     }
     void HighScoreText()
     {

@@ -25,7 +25,7 @@ public class CarEnemyMove : MonoBehaviour
         {
         }
        
-        rb.velocity = Vector2.up * speed * Time.deltaTime;
+        rb.velocity = Vector2.up * speed * Time.fixedDeltaTime;
         
     }
 

@@ -59,7 +59,7 @@ public class CarSelector : MonoBehaviour
 
     public void BuyBT()
     {
-        if (PlayerPrefs.GetInt("TotalCoins") >= 1)
+        if (PlayerPrefs.GetInt("TotalCoins") >= bani[masinaSelectata - 1])
         {
             // bani and BuyButtons are indexed with masinaSelectata - 1, so a car above 0 must be
             // selected. Car 2 costs bani[1] = 5.

@@ -20,9 +20,9 @@ public class EnemyMover : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The velocity is scaled by frame time, so enemySpeed 40 at 0.02 seconds gives 0.8 units
-        // per second.
-        rb.velocity = Vector2.up * enemySpeed * Time.deltaTime;
+        // The velocity is scaled by the 0.02 s physics step, so enemySpeed 40 gives 0.8 units per
+        // second at any frame rate.
+        rb.velocity = Vector2.up * enemySpeed * Time.fixedDeltaTime;
     }
 
     private void OnTriggerEnter2D(Collider2D other)

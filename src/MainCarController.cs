@@ -41,7 +41,7 @@ public class MainCarController : MonoBehaviour
     private float timerForRenderer;
     private float KmPerH;
     private float auxForCurrentSpeed;
-    private int k;
+    private int k = 1;
 
     private Vector3 lastPosition;
 
@@ -104,13 +104,13 @@ public class MainCarController : MonoBehaviour
 
         carDistance.text = "" + distanceTravelled.ToString("0.0");
 
-        // Vertical speed is scaled by frame time, so CurrentSpeed 100 at 60 fps gives about 1.67
-        // units per second.
-        rb.velocity = Vector2.up * CurrentSpeed * Time.deltaTime;
+        // Vertical speed is scaled by the 0.02 s physics step, so CurrentSpeed 100 gives 2 units
+        // per second at any frame rate.
+        rb.velocity = Vector2.up * CurrentSpeed * Time.fixedDeltaTime;
 
         float h = Input.GetAxis("Horizontal");
 
-        rb.velocity= new Vector2(h*SpeedXAxis, CurrentSpeed*Time.deltaTime);
+        rb.velocity= new Vector2(h*SpeedXAxis, CurrentSpeed*Time.fixedDeltaTime);
 
 
         float j = Input.acceleration.x;
@@ -119,10 +119,10 @@ public class MainCarController : MonoBehaviour
         // set just above.
         if(j>=-0.05f && j <= 0.05f)
         {
-            rb.velocity = new Vector2(0,CurrentSpeed*Time.deltaTime);
+            rb.velocity = new Vector2(0,CurrentSpeed*Time.fixedDeltaTime);
         }
         else
-        rb.velocity= new Vector2(j*SpeedXAxis, CurrentSpeed*Time.deltaTime);
+        rb.velocity= new Vector2(j*SpeedXAxis, CurrentSpeed*Time.fixedDeltaTime);
 
 
 

@@ -87,6 +87,15 @@ public class MoveCarsInGarage : MonoBehaviour
             BuyButtons[i-2].SetActive(false);
             BuyButtons[i - 1].SetActive(true);
         }
+        // An owned car, like car 0, hides the buy buttons and shows Owned, so it is put in use.
+        if ((i == 1 && Masina1 == 1) || (i == 2 && Masina2 == 1) || (i == 3 && Masina3 == 1))
+        {
+            for (int j = 0; j < BuyButtons.Length; j++)
+            {
+                BuyButtons[j].SetActive(false);
+            }
+            OwnedButtton.SetActive(true);
+        }
         // A visible Owned button equips the previewed car in the same frame.
         if(OwnedButtton.gameObject.activeInHierarchy)
         {

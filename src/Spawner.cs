@@ -95,6 +95,7 @@ public class Spawner : MonoBehaviour
             counter = 10;
             marireViteza = 1;
             waitForSpawn = 4f;
+            MoveSpeed = 5f;
         }
     }
 

@@ -87,6 +87,9 @@ public class OneSceneTests : GameTest
         car.Cumparare1100();
         Program.Run(1);
         Assert.Equal("900", TextOf("MainCoins"));
+        Scenes.Car("Enemy", "enemy", car.transform.position.x, 0);
+        Seconds(0.1f);
+        Assert.Equal(900, PlayerPrefs.GetInt("TotalCoins"));
         car.BackBT();
         Assert.True(Field<GameObject>(car, "MainMenu").activeSelf);
         Assert.False(Field<GameObject>(car, "GarageMenu").activeSelf);
@@ -141,6 +144,12 @@ public class OneSceneTests : GameTest
         Assert.False(Shown("NoMoney"));
         Assert.True(Shown("Buy0"));
         Assert.Equal(0, PlayerPrefs.GetInt("masina1"));
+        PlayerPrefs.SetInt("TotalCoins", 3);
+        selector.masina2();
+        selector.BuyBT();
+        Assert.True(Shown("NoMoney"));
+        Assert.Equal(3, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal(0, PlayerPrefs.GetInt("masina2"));
     }
 
     static MoveCarsInGarage Carousel()
@@ -201,6 +210,18 @@ public class OneSceneTests : GameTest
         Assert.Equal("Money: 9", TextOf("Money"));
         Assert.False(Shown("Buy0"));
         Assert.True(Shown("InUse"));
+        Assert.True(Shown("Car1"));
+        Assert.False(Shown("Car0"));
+        garage.RightBT();
+        Program.Run(1);
+        Assert.True(Shown("Buy1"));
+        garage.LeftBT();
+        Program.Run(1);
+        Assert.False(Shown("Buy1"));
+        garage.LeftBT();
+        Program.Run(1);
+        garage.RightBT();
+        Program.Run(1);
         Assert.True(Shown("Car1"));
         Assert.False(Shown("Car0"));
     }
@@ -273,10 +294,10 @@ public class OneSceneTests : GameTest
         }).ToArray();
         Scenes.Box(Scenes.Make("Exit", 0, 6, null, "exitpoint"), 10, 1, true);
         Program.Run(1);
-        Assert.All(bodies, b => Assert.Equal(100 / 60f, b.velocity.y, 4));
+        Assert.All(bodies, b => Assert.Equal(100 * 0.02f, b.velocity.y, 4));
         CarEnemyMove.speed = 200;
-        Program.Run(1);
-        Assert.All(bodies, b => Assert.Equal(200 / 60f, b.velocity.y, 4));
+        Host.Frame(1f / 30);
+        Assert.All(bodies, b => Assert.Equal(200 * 0.02f, b.velocity.y, 4));
         Assert.True(RunUntil(() => !Object.FindObjectsOfType<EnemyController>().Any(), 3));
     }
 

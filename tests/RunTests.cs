@@ -29,6 +29,8 @@ public class RunTests : GameTest
     {
         car.GetComponent<Collider2D>().enabled = false;
         Assert.Equal(100, MainCarController.CurrentSpeed);
+        Host.Frame(1f / 30);
+        Assert.Equal(100 * 0.02f, car.GetComponent<Rigidbody2D>().velocity.y, 4);
         car.AccelerationButtonON();
         Seconds(6);
         Assert.InRange(MainCarController.CurrentSpeed, 400, 410);
@@ -67,6 +69,8 @@ public class RunTests : GameTest
         Assert.True(MainCarController.CurrentSpeed >= 150);
         EnemyMover first = Find<EnemyMover>();
         Assert.InRange(first.transform.position.y - car.transform.position.y, 13, 15);
+        Host.Frame(1f / 30);
+        Assert.Equal(first.enemySpeed * 0.02f, first.GetComponent<Rigidbody2D>().velocity.y, 4);
         Assert.True(RunUntil(() => !Object.FindObjectsOfType<EnemyMover>().Contains(first), 20));
         Assert.True(first.transform.position.y < car.transform.position.y - 3);
     }

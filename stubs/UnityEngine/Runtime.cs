@@ -27,6 +27,10 @@ namespace UnityEngine
         /// The frame's time in Update, the fixed step in FixedUpdate.
         /// </summary>
         public static float deltaTime { get; internal set; }
+        /// <summary>
+        /// The physics step.
+        /// </summary>
+        public static float fixedDeltaTime { get; } = 0.02f;
     }
 
     public static class Random
