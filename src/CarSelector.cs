@@ -64,9 +64,8 @@ public class CarSelector : MonoBehaviour
             // bani and BuyButtons are indexed with masinaSelectata - 1, so a car above 0 must be
             // selected. Car 2 costs bani[1] = 5.
             CarController.Coins = CarController.Coins - bani[masinaSelectata - 1];
-            int x = CarController.Coins;
-            Debug.Log(x);
-            PlayerPrefs.SetInt("TotalCoins", x);
+            Debug.Log(CarController.Coins);
+            PlayerPrefs.SetInt("TotalCoins", CarController.Coins);
             BuyButtons[masinaSelectata - 1].SetActive(false);
             PlayerPrefs.SetInt(masinaCumparataString[masinaSelectata], 1);
         }

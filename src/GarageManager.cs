@@ -36,7 +36,6 @@ public class GarageManager : MonoBehaviour
     /// </summary>
     string[] carName = { "masina0", "masina1", "masina2", "masina3", "masina4" };
 
-    int masinaSelectataa;
     int i;
 
     int index2;
@@ -139,17 +138,16 @@ public class GarageManager : MonoBehaviour
         }
         usingButtons[index].SetActive(true);
         
-        masinaSelectataa = index;
         // Saved before overwriting so MainMenuManager can hide the old image.
         aux = PlayerPrefs.GetInt("masinaSelectata");
-        PlayerPrefs.SetInt("masinaSelectata", masinaSelectataa);
+        PlayerPrefs.SetInt("masinaSelectata", index);
         changed = true;
     }
     IEnumerator NotEnoughMoneyTextt()
     {
-        NoMoneyIMG.gameObject.SetActive(true);
+        NoMoneyIMG.SetActive(true);
         yield return new WaitForSeconds(3);
-        NoMoneyIMG.gameObject.SetActive(false);
+        NoMoneyIMG.SetActive(false);
         yield return null;
     }
 

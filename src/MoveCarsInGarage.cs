@@ -97,7 +97,7 @@ public class MoveCarsInGarage : MonoBehaviour
             OwnedButtton.SetActive(true);
         }
         // A visible Owned button equips the previewed car in the same frame.
-        if(OwnedButtton.gameObject.activeInHierarchy)
+        if(OwnedButtton.activeInHierarchy)
         {
             InUseButton();
         }
@@ -131,7 +131,7 @@ public class MoveCarsInGarage : MonoBehaviour
             masinaSelectata.SetActive(false);
             masinaSelectata = masini[1];
             masinaSelectata.SetActive(true);
-            BuyButtons[0].gameObject.SetActive(false);
+            BuyButtons[0].SetActive(false);
             OwnedButtton.SetActive(true);
         }
         else
@@ -151,7 +151,7 @@ public class MoveCarsInGarage : MonoBehaviour
             masinaSelectata.SetActive(false);
             masinaSelectata = masini[2];
             masinaSelectata.SetActive(true);
-            BuyButtons[1].gameObject.SetActive(false);
+            BuyButtons[1].SetActive(false);
             OwnedButtton.SetActive(true);
         }
         else
@@ -171,7 +171,7 @@ public class MoveCarsInGarage : MonoBehaviour
             masinaSelectata.SetActive(false);
             masinaSelectata = masini[3];
             masinaSelectata.SetActive(true);
-            BuyButtons[2].gameObject.SetActive(false);
+            BuyButtons[2].SetActive(false);
             OwnedButtton.SetActive(true);
         }
         else
