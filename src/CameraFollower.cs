@@ -4,7 +4,7 @@ public class CameraFollower : MonoBehaviour
 {
     [SerializeField]
     private GameObject target;
-    Vector3 offset;
+    Vector3 currentPosition;
     // Start is called before the first frame update
     void Start()
     {
@@ -17,12 +17,12 @@ public class CameraFollower : MonoBehaviour
         // Stops following at game over, leaving the camera where it last was.
         if (!GameManager.instance.GameOver)
         {
-            offset = transform.position;
+            currentPosition = transform.position;
             // Keeps the camera's x and z and sits 3 units above the target; a lerp factor of 1
             // snaps straight there.
-            Vector3 target2 = new Vector3(offset.x, target.transform.position.y + 3, offset.z);
+            Vector3 targetPosition = new Vector3(currentPosition.x, target.transform.position.y + 3, currentPosition.z);
 
-            transform.position = Vector3.Lerp(offset, target2, 1);
+            transform.position = Vector3.Lerp(currentPosition, targetPosition, 1);
         }
     }
 }

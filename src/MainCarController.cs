@@ -43,7 +43,7 @@ public class MainCarController : MonoBehaviour
     private float auxForCurrentSpeed;
     private int k = 1;
 
-    private Vector3 lastPosition;
+    private Vector3 startPosition;
 
     public static float CurrentSpeed;
 
@@ -56,7 +56,7 @@ public class MainCarController : MonoBehaviour
 
         audioSource = GetComponent<AudioSource>();
 
-        lastPosition = transform.position;
+        startPosition = transform.position;
         rend = GetComponent<Renderer>();
         rb = GetComponent<Rigidbody2D>();
 
@@ -72,16 +72,16 @@ public class MainCarController : MonoBehaviour
         if(CurrentSpeed>=125)
         {
             // Straight distance from the start point, updated only at speed 125 or more, so it can
-            // stay behind dd.
-            distanceTravelled = Vector3.Distance(lastPosition, transform.position);
+            // stay behind distanceFromStart.
+            distanceTravelled = Vector3.Distance(startPosition, transform.position);
         }
 
-        float dd = Vector3.Distance(lastPosition, transform.position);
+        float distanceFromStart = Vector3.Distance(startPosition, transform.position);
 
         CoinsText.text = "" + CoinManager.CoinsMadeInGame;
 
         // Score is twice the distance from the start, truncated; e.g. 10.7 units gives 21.
-        score = (int)(dd * 2);
+        score = (int)(distanceFromStart * 2);
 
         if(CurrentSpeed <370)
         {
@@ -113,16 +113,16 @@ public class MainCarController : MonoBehaviour
         rb.velocity= new Vector2(h*SpeedXAxis, CurrentSpeed*Time.fixedDeltaTime);
 
 
-        float j = Input.acceleration.x;
+        float tilt = Input.acceleration.x;
 
         // Tilt inside plus or minus 0.05 is treated as level; tilt overrides the horizontal key
         // set just above.
-        if(j>=-0.05f && j <= 0.05f)
+        if(tilt>=-0.05f && tilt <= 0.05f)
         {
             rb.velocity = new Vector2(0,CurrentSpeed*Time.fixedDeltaTime);
         }
         else
-        rb.velocity= new Vector2(j*SpeedXAxis, CurrentSpeed*Time.fixedDeltaTime);
+        rb.velocity= new Vector2(tilt*SpeedXAxis, CurrentSpeed*Time.fixedDeltaTime);
 
 
 

@@ -26,7 +26,7 @@ public class SpawnEnemyManager : MonoBehaviour
     private int RandomEnemy;
     private int RandomSpawnPos;
     private float timer;
-    private float timer2;
+    private float timerForNoCollisionPower;
     private float timerForCoins;
     private float timerMaxCarsOnScreen;
     private float timerInGame;
@@ -137,15 +137,15 @@ public class SpawnEnemyManager : MonoBehaviour
     }
     private void SpawnNoCollisionPower()
     {
-        timer2 += Time.deltaTime;
+        timerForNoCollisionPower += Time.deltaTime;
         // A new random limit of 10 to 20 s is drawn every frame; the pickup needs speed 300 or
         // more.
-        if(timer2 >= Random.Range(10f,20f) && MainCarController.CurrentSpeed >= 300)
+        if(timerForNoCollisionPower >= Random.Range(10f,20f) && MainCarController.CurrentSpeed >= 300)
         {
             // Uses the lane of the last enemy spawn.
             NoCollisionGO = Instantiate(NoCollisionPower, SpawnPositions[RandomPosition]);
             NoCollisionGO.transform.SetParent(ParentEnemy);
-            timer2 = 0;
+            timerForNoCollisionPower = 0;
         }
     }
     private void SpawnCoinsTrack()
