@@ -128,4 +128,30 @@ public class MenuTests : GameTest
         Program.Run(1);
         Assert.Equal("MainMenuScene", SceneManager.activeScene);
     }
+
+    [Fact]
+    public void UseSavesTheCarThatWasUsedNotTheOneOnView()
+    {
+        PlayerPrefs.SetInt("totalMoney", 1000);
+        Load("Garage");
+        Find<GarageManager>().buyButtonIndex(2);
+        Find<GarageManager>().useButtonIndex(2);
+        Find<GarageManager>().BackButton();
+        Program.Run(1);
+        Find<MainMenuManager>().PlayBT();
+        Program.Run(1);
+        Assert.Equal("_2Audi", SceneManager.activeScene);
+    }
+
+    [Fact]
+    public void ACrashBanksOnlyTheCoinsOfItsOwnRun()
+    {
+        CoinManager.CoinsMadeInGame = 7;
+        Load("_0PickUp");
+        Scenes.Car("Truck", "enemy", 0, 1.5f);
+        Seconds(0.1f);
+        Assert.Equal("ReplayMenu", SceneManager.activeScene);
+        Assert.Equal(0, PlayerPrefs.GetInt("totalMoney"));
+        Assert.Equal("Money earned: 0", TextOf("MoneyEarned"));
+    }
 }

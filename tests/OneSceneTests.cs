@@ -321,4 +321,15 @@ public class OneSceneTests : GameTest
         Assert.Equal(13, first.transform.position.y);
         Assert.Equal(24, second.transform.position.y);
     }
+
+    [Fact]
+    public void AnEnemyThatMeetsABreakTakesTheSecondOfTheCarsSpeeds()
+    {
+        GameObject enemy = Scenes.Car("Enemy", "enemy");
+        Scenes.Set(enemy.AddComponent<CarEnemyMove>(), ("carsSpeed", new[] { 100f, 40f }));
+        enemy.AddComponent<EnemyController>();
+        Scenes.Box(Scenes.Make("Break", 0, 1), 1, 1, true).tag = "break";
+        Seconds(0.1f);
+        Assert.Equal(40f, CarEnemyMove.speed);
+    }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -155,5 +156,23 @@ public class RunTests : GameTest
         Assert.Equal(3, PlayerPrefs.GetInt("totalMoney"));
         Assert.Equal(MainCarController.score, PlayerPrefs.GetFloat("HighScore"));
         Assert.Equal("Money earned: 3", TextOf("MoneyEarned"));
+    }
+
+    [Fact]
+    public void TheSecondCarComesAloneAndInAnotherLane()
+    {
+        car.GetComponent<Collider2D>().enabled = false;
+        car.AccelerationButtonON();
+        HashSet<int> seen = new HashSet<int>();
+        int pairs = 0;
+        for (int frame = 0; frame < 30 * 60; frame++)
+        {
+            Program.Run(1);
+            float[] lanes = Object.FindObjectsOfType<EnemyMover>().Where(e => seen.Add(e.GetInstanceID())).Select(e => e.transform.position.x).ToArray();
+            Assert.True(lanes.Length <= 2);
+            Assert.Equal(lanes.Length, lanes.Distinct().Count());
+            pairs += lanes.Length == 2 ? 1 : 0;
+        }
+        Assert.True(pairs > 0);
     }
 }
