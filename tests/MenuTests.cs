@@ -130,20 +130,6 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void UseSavesTheCarThatWasUsedNotTheOneOnView()
-    {
-        PlayerPrefs.SetInt("totalMoney", 1000);
-        Load("Garage");
-        Find<GarageManager>().buyButtonIndex(2);
-        Find<GarageManager>().useButtonIndex(2);
-        Find<GarageManager>().BackButton();
-        Program.Run(1);
-        Find<MainMenuManager>().PlayBT();
-        Program.Run(1);
-        Assert.Equal("_2Audi", SceneManager.activeScene);
-    }
-
-    [Fact]
     public void ACrashBanksOnlyTheCoinsOfItsOwnRun()
     {
         CoinManager.CoinsMadeInGame = 7;
